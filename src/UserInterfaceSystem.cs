@@ -128,8 +128,8 @@ public class UserInterfaceSystem : MonoBehaviour
         entrydown.eventID = EventTriggerType.Submit;
         entrydown.callback.AddListener(delegate (BaseEventData BaseEventData) { audioSource.PlayOneShot(style.clickSound); });
 
-        // Only the select entry is registered; entrydown is built but not added.
         trigger.triggers.Add(entrySelect);
+        trigger.triggers.Add(entrydown);
 
         return trigger;
     }
