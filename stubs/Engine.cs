@@ -302,14 +302,19 @@ namespace UnityEngine
             Raise(target, EventTriggerType.PointerClick);
         }
 
+        // with nothing selected, submit and move do nothing
+
         public static void Submit()
         {
-            Raise(EventSystem.current.currentSelectedGameObject, EventTriggerType.Submit);
+            GameObject selected = EventSystem.current?.currentSelectedGameObject;
+            if (selected) { Raise(selected, EventTriggerType.Submit); }
         }
 
         public static void Move(string direction)
         {
-            Navigation navigation = EventSystem.current.currentSelectedGameObject.GetComponent<Selectable>().navigation;
+            Selectable selected = EventSystem.current?.currentSelectedGameObject?.GetComponent<Selectable>();
+            if (!selected) { return; }
+            Navigation navigation = selected.navigation;
             Selectable next = direction switch
             {
                 "left" => navigation.selectOnLeft,
