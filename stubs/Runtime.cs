@@ -73,14 +73,17 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
+        private static readonly JsonSerializerOptions plain = Options(false);
+        private static readonly JsonSerializerOptions pretty = Options(true);
+
         public static string ToJson(object obj, bool prettyPrint)
         {
-            return JsonSerializer.Serialize(obj, obj.GetType(), Options(prettyPrint));
+            return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : plain);
         }
 
         public static T FromJson<T>(string json)
         {
-            return JsonSerializer.Deserialize<T>(json, Options(false));
+            return JsonSerializer.Deserialize<T>(json, plain);
         }
 
         private static JsonSerializerOptions Options(bool indented)
