@@ -31,9 +31,10 @@ public class CustomCanvasRendererObjects
         // adjustments
         rectTransform.anchorMin = Vector2.zero;
         rectTransform.anchorMax = Vector2.one;
-        // The screen-sized values are overridden later by the localPosition reset after parenting.
+        // The screen-sized position is overridden later by the localPosition reset after parenting;
+        // a zero sizeDelta keeps the stretched object the size of its parent.
         rectTransform.anchoredPosition = new Vector2(Screen.width / 2, Screen.height / 2);
-        rectTransform.sizeDelta = new Vector3(Screen.width, Screen.height);
+        rectTransform.sizeDelta = Vector2.zero;
 
         // Parent is set after the rect setup; localPosition and localScale are then reset so the
         // parent's transform has no effect on them.

@@ -173,6 +173,7 @@ public class JobTests : GameTest
     {
         Run("frames 2", "click OPTIONS", "slide MASTER -20", "slide MUSIC -40", "slide SOUNDS -60");
         Assert.Equal(new[] { -20f, -40f, -60f }, new[] { Mixer("masterVolume"), Mixer("musicVolume"), Mixer("soundsVolume") });
+        Assert.Equal(Vector2.zero, Object.FindObjectOfType<Slider>().fillRect.sizeDelta);
 
         Run("click BACK");
         Assert.Contains("[OPTIONS]", Shown());
