@@ -18,8 +18,11 @@ public class Loading : MonoBehaviour
     private IEnumerator Processing()
     {
         AsyncOperation asyncLoad = SceneManager.LoadSceneAsync("Overview");
+        asyncLoad.allowSceneActivation = false;
 
         yield return new WaitForSeconds(1f);
+
+        asyncLoad.allowSceneActivation = true;
 
         while (!asyncLoad.isDone)
         {

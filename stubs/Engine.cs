@@ -125,7 +125,7 @@ namespace UnityEngine
                 destroying.RemoveAt(0);
                 Remove(target);
             }
-            if (nextScene != null)
+            if (nextScene != null && sceneOperation.allowSceneActivation)
             {
                 objects.ToList().ForEach(Remove);
                 LoadScene(nextScene);

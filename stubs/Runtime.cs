@@ -105,6 +105,7 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool isDone { get; internal set; }
+        public bool allowSceneActivation { get; set; } = true;
     }
 
     public class WaitForEndOfFrame
@@ -134,7 +135,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    // the scene is swapped at the end of the frame
+    // the scene is swapped at the end of the first frame that allows its activation
     public static class SceneManager
     {
         public static AsyncOperation LoadSceneAsync(string sceneName)

@@ -14,7 +14,7 @@ public class JobTests : GameTest
     [Fact]
     public void StartUpSavesDefaultsSpawnsTheSystemFadesInAndNextStartLoadsTheSave()
     {
-        Run("frames 2");
+        Run("frames 32");
 
         Assert.Contains("Game has been loaded from default.", Printed);
         Assert.Contains("\"masterVolume\": 0", File.ReadAllText(data + "/Data.json"));
@@ -28,7 +28,7 @@ public class JobTests : GameTest
 
         File.WriteAllText(data + "/Data.json", "{ \"masterVolume\": -10, \"musicVolume\": -20, \"soundsVolume\": -30 }");
         Program.Start();
-        Run("frames 2");
+        Run("frames 32");
         Assert.Contains("Game has been loaded from persistent data.", Printed);
         Assert.Equal(new[] { -10f, -20f, -30f }, new[] { Mixer("masterVolume"), Mixer("musicVolume"), Mixer("soundsVolume") });
     }
@@ -38,9 +38,9 @@ public class JobTests : GameTest
     {
         Image bar = Object.FindObjectOfType<LoadingBar>().GetComponent<Image>();
 
-        Run("frames 1");
+        Run("frames 31");
 
-        Assert.InRange(bar.fillAmount, 0.9f, 0.99f);
+        Assert.InRange(bar.fillAmount, 0f, 0.1f);
         Assert.Null(Object.FindObjectOfType<LoadingBar>());
         Assert.True(LifeCycle.instance);
     }
@@ -72,7 +72,7 @@ public class JobTests : GameTest
     [Fact]
     public void PlanetsStandOnAlternatingSidesWithMoonAndTrailsThenSpinOrbitAndTimeSlowsDown()
     {
-        Run("frames 2");
+        Run("frames 32");
         List<Subject> planets = SolarSystem.instance.onlineSubjects;
         Subject earth = planets[2];
         Subject moon = Object.FindObjectsOfType<Subject>().Single(s => s.ID == "Moon");
@@ -86,7 +86,7 @@ public class JobTests : GameTest
         Assert.Equal(2f, Distance(moon.transform.position, earth.transform.position), 2);
         Assert.True(Time.timeScale > 40);
 
-        Run("frames 150");
+        Run("frames 180");
 
         Assert.NotEqual(spin, earth.transform.rotation);
         Assert.True(Distance(place, earth.transform.position) > 1);
@@ -97,7 +97,7 @@ public class JobTests : GameTest
     [Fact]
     public void CameraLooksDownOnTheCentreEasesToTheSpotlightAndFollowsTheZoomSlider()
     {
-        Run("frames 150");
+        Run("frames 180");
         Camera camera = Overview.instance.overviewCamera;
         Transform ahead = new GameObject("Ahead").transform;
         ahead.SetParent(camera.transform);
@@ -122,7 +122,7 @@ public class JobTests : GameTest
     [Fact]
     public void NavigationListsTheBodiesAndSelectsResetsAndOpensOptions()
     {
-        Run("frames 2");
+        Run("frames 32");
         string shown = Shown();
         Assert.Contains("[RESET]\n[OPTIONS]\n[Mercury]\n[Venus]\n[Earth]\n[Mars]\n[Jupiter]\n<ZOOM 50: 50.0>\nNOTE: This visual presentation was simplified.", shown);
         Assert.DoesNotContain("READ MORE", shown);
@@ -144,7 +144,7 @@ public class JobTests : GameTest
     [Fact]
     public void ReadMoreShowsTheBodyAndCloseGoesBack()
     {
-        Run("frames 2", "click Earth", "click READ MORE");
+        Run("frames 32", "click Earth", "click READ MORE");
         Assert.Contains("Earth\nEarth is the only planet known to hold life.\n[CLOSE]", Shown());
 
         Run("click CLOSE");
@@ -154,7 +154,7 @@ public class JobTests : GameTest
     [Fact]
     public void OpenInBrowserAsksThenYeahOpensTheAddressAndNahGoesBack()
     {
-        Run("frames 2", "click Earth", "click WIKI");
+        Run("frames 32", "click Earth", "click WIKI");
         Assert.Contains("OPEN IN BROWSER? https://en.wikipedia.org/wiki/Earth\n[YEAH]\n[NAH]", Shown());
 
         Run("click YEAH");
@@ -171,7 +171,7 @@ public class JobTests : GameTest
     [Fact]
     public void OptionsSetTheMixerAndAreSavedForTheNextStart()
     {
-        Run("frames 2", "click OPTIONS", "slide MASTER -20", "slide MUSIC -40", "slide SOUNDS -60");
+        Run("frames 32", "click OPTIONS", "slide MASTER -20", "slide MUSIC -40", "slide SOUNDS -60");
         Assert.Equal(new[] { -20f, -40f, -60f }, new[] { Mixer("masterVolume"), Mixer("musicVolume"), Mixer("soundsVolume") });
         Assert.Equal(Vector2.zero, Object.FindObjectOfType<Slider>().fillRect.sizeDelta);
 
@@ -180,14 +180,14 @@ public class JobTests : GameTest
         Assert.Contains("\"soundsVolume\": -60", File.ReadAllText(data + "/Data.json"));
 
         Program.Start();
-        Run("frames 2", "click OPTIONS");
+        Run("frames 32", "click OPTIONS");
         Assert.Contains("<MASTER: -20.0>\n<MUSIC: -40.0>\n<SOUNDS: -60.0>", Shown());
     }
 
     [Fact]
     public void CancelLeavesOptionsAndInfoAndFocusBringsBackTheNavigation()
     {
-        Run("frames 2", "click OPTIONS", "cancel", "frames 1");
+        Run("frames 32", "click OPTIONS", "cancel", "frames 1");
         Assert.Contains("[OPTIONS]", Shown());
 
         Run("click Earth", "click READ MORE", "cancel", "frames 1");
@@ -202,10 +202,10 @@ public class JobTests : GameTest
     [Fact]
     public void AdsStartWithTheAndroidIdAndShowEvery1800Frames()
     {
-        Run("frames 2");
+        Run("frames 32");
         Assert.Contains("Ads initialised: YOUR_ANDROID_GAME_ID, test mode False", Printed);
 
-        Run("frames 1797");
+        Run("frames 1767");
         Assert.DoesNotContain("Ad shown", Printed);
         Run("frames 1");
         Assert.Contains("Ad shown", Printed);
@@ -214,7 +214,7 @@ public class JobTests : GameTest
     [Fact]
     public void ClicksSelectionsAndDialogsPlayTheirSounds()
     {
-        Run("frames 2");
+        Run("frames 32");
 
         Clear();
         Run("click Earth");

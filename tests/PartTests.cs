@@ -12,7 +12,7 @@ public class PartTests : GameTest
 {
     public PartTests()
     {
-        Run("frames 2");
+        Run("frames 32");
     }
 
     [Fact]
