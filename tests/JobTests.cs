@@ -86,7 +86,7 @@ public class JobTests : GameTest
         Assert.Equal(2f, Distance(moon.transform.position, earth.transform.position), 2);
         Assert.True(Time.timeScale > 40);
 
-        Run("frames 180");
+        Run("frames 150");
 
         Assert.NotEqual(spin, earth.transform.rotation);
         Assert.True(Distance(place, earth.transform.position) > 1);
