@@ -124,12 +124,12 @@ public class UserInterfaceSystem : MonoBehaviour
         entrySelect.eventID = EventTriggerType.Select;
         entrySelect.callback.AddListener(delegate (BaseEventData BaseEventData) { audioSource.PlayOneShot(style.selectSound); });
 
-        EventTrigger.Entry entrydown = new EventTrigger.Entry();
-        entrydown.eventID = EventTriggerType.Submit;
-        entrydown.callback.AddListener(delegate (BaseEventData BaseEventData) { audioSource.PlayOneShot(style.clickSound); });
+        EventTrigger.Entry entrySubmit = new EventTrigger.Entry();
+        entrySubmit.eventID = EventTriggerType.Submit;
+        entrySubmit.callback.AddListener(delegate (BaseEventData BaseEventData) { audioSource.PlayOneShot(style.clickSound); });
 
         trigger.triggers.Add(entrySelect);
-        trigger.triggers.Add(entrydown);
+        trigger.triggers.Add(entrySubmit);
 
         return trigger;
     }
